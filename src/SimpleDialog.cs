@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class SimpleDialog : BaseWin
+{
+	public UILabel tips;
+
+	public void ShowTips (string text)
+	{
+		tips.text = text;
+	}
+}
