@@ -174,6 +174,6 @@ public static class Program
 
 	private static string Number (float f)
 	{
-		return f.ToString ("0.##", CultureInfo.InvariantCulture);
+		return (f == 0 ? 0 : f).ToString ("0.##", CultureInfo.InvariantCulture);
 	}
 }

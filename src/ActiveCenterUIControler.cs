@@ -148,9 +148,9 @@ public class ActiveCenterUIControler : BaseWin
 
 	private void LeftRightRefresh ()
 	{
-		// The right arrow is mirrored (x scale -1) and shown only on pages 0 and 1. The left arrow
-		// shows on any page after 0. A zero scale hides an arrow.
-		rightButton.localScale = (currZoneID < 2) ? new Vector3 (-1, 1, 1) : Vector3.zero;
+		// The right arrow is mirrored (x scale -1) and shown while a page lies to the right (the
+		// trailing page is the last). The left arrow shows on any page after 0. A zero scale hides an arrow.
+		rightButton.localScale = (currZoneID < activitys.Count) ? new Vector3 (-1, 1, 1) : Vector3.zero;
 		leftButton.localScale = (currZoneID > 0) ? Vector3.one : Vector3.zero;
 	}
 

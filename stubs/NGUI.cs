@@ -29,6 +29,24 @@ public class UICenterOnChild : MonoBehaviour
 	public Action<GameObject> onCenter;
 	public float springStrength = 8;
 
+	// As NGUI does on start: centres the child nearest the centre.
+	void Start ()
+	{
+		Transform nearest = null;
+		for (int i = 0; i < transform.childCount; i++)
+		{
+			Transform child = transform.GetChild (i);
+			if (nearest == null || (child.localPosition + transform.localPosition).magnitude < (nearest.localPosition + transform.localPosition).magnitude)
+			{
+				nearest = child;
+			}
+		}
+		if (nearest != null)
+		{
+			CenterOn (nearest);
+		}
+	}
+
 	public void CenterOn (Transform target)
 	{
 		transform.localPosition = -target.localPosition;
