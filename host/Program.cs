@@ -90,7 +90,9 @@ public static class Program
 				}
 				break;
 			case "touch":
-				UICamera.currentTouch = new UICamera.MouseOrTouch { pos = new Vector2 (float.Parse (words[1], CultureInfo.InvariantCulture), float.Parse (words[2], CultureInfo.InvariantCulture)) };
+				// The same finger moves: NGUI keeps one MouseOrTouch for it.
+				UICamera.currentTouch = UICamera.currentTouch ?? new UICamera.MouseOrTouch ();
+				UICamera.currentTouch.pos = new Vector2 (float.Parse (words[1], CultureInfo.InvariantCulture), float.Parse (words[2], CultureInfo.InvariantCulture));
 				break;
 			case "frames":
 				for (int i = int.Parse (words[1]); i > 0; i--)
@@ -124,8 +126,9 @@ public static class Program
 
 	private static MethodInfo Method (Type type, string name, int count, bool isStatic)
 	{
-		var flags = BindingFlags.Public | (isStatic ? BindingFlags.Static : BindingFlags.Instance | BindingFlags.NonPublic);
-		return type.GetMethods (flags).FirstOrDefault (m => m.Name == name && m.GetParameters ().Length == count);
+		var flags = BindingFlags.Public | BindingFlags.DeclaredOnly | (isStatic ? BindingFlags.Static : BindingFlags.Instance | BindingFlags.NonPublic);
+		MethodInfo method = type.GetMethods (flags).FirstOrDefault (m => m.Name == name && m.GetParameters ().Length == count);
+		return method != null || type.BaseType == null ? method : Method (type.BaseType, name, count, isStatic);
 	}
 
 	private static object Invoke (MethodInfo method, object target, string[] values)
