@@ -3,12 +3,10 @@ using UnityEngine;
 public class Weapon : MonoBehaviour
 {
     public UI2DSprite icon;
-    public WeaponData data;
 
     /// <summary>Shows that weapon on the icon.</summary>
     public void updateUI(WeaponData weaponData, Transform owner)
     {
-        data = weaponData;
         icon.sprite2D = Resources.Load<Sprite>("Icons/Weapon" + weaponData.Id);
     }
 }

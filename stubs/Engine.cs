@@ -118,7 +118,6 @@ namespace UnityEngine
 		internal bool prefab;
 		public bool activeSelf { get; internal set; }
 		public Transform transform { get { return (Transform)components[0]; } }
-		public GameObject gameObject { get { return this; } }
 
 		public GameObject (string name, params Type[] types) : this (name, (Transform)null)
 		{
@@ -192,11 +191,6 @@ namespace UnityEngine
 		public T GetComponent<T> ()
 		{
 			return gameObject.GetComponent<T> ();
-		}
-
-		public T[] GetComponentsInChildren<T> ()
-		{
-			return gameObject.GetComponentsInChildren<T> ();
 		}
 	}
 
