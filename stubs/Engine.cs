@@ -104,7 +104,7 @@ namespace UnityEngine
 		/// <summary>OnDisable, then out of the scene.</summary>
 		public static void Destroy (Object obj)
 		{
-			GameObject go = obj as GameObject ?? (obj as Component).gameObject;
+			var go = (GameObject)obj;
 			go.SetActive (false);
 			go.transform.parent = null;
 			Loop.roots.Remove (go);
@@ -509,11 +509,10 @@ namespace UnityEngine
 
 	public static class Random
 	{
-		private static System.Random source = new System.Random ();
+		private static readonly System.Random source = new System.Random ();
 		public static float value { get { return (float)source.NextDouble (); } }
 		public static int Range (int min, int max) { return source.Next (min, max); }
 		public static float Range (float min, float max) { return min + value * (max - min); }
-		public static void InitState (int seed) { source = new System.Random (seed); }
 	}
 
 	public static class Time
