@@ -97,6 +97,8 @@ public class ActiveCenterUIControler : BaseWin
 	private void activityCenterSuccess (string _param)
 	{
 		activitys = JsonUtil.GetActiveCenterData (_param);
+		// The pages of an earlier enable go, so each enable shows one set.
+		activityRoot.DestroyAllChild ();
 		for (int x = 0; x < activitys.Count; x++)
 		{
 			Transform item = PoolManager.Instance.BorrowResource (PoolManager.ActivityScrollViewFilePath).transform;

@@ -256,8 +256,14 @@ public class BigWheel : BaseWin
 		{
 			return;
 		}
+		// With no BigWheelTimes left StartScroll only shows its tip, so nothing is paid.
+		if (GameRunningData.LoadData (Pref_Key.BigWheelTimes.ToString (), 0) <= 0)
+		{
+			StartScroll (0);
+			return;
+		}
 		// Cleared before paying so a second tap cannot start another draw. It is restored if
-		// payment fails.
+		// payment fails, or if no slot is found to spin to.
 		scrollEndFlag = false;
 		if (!SubGoldAndGem (0, SlotControler.OneSlotGem))
 		{
@@ -290,6 +296,7 @@ public class BigWheel : BaseWin
 				}
 			}
 		}
+		scrollEndFlag = true;
 	}
 
 	//判断金币和紫星是否够数量

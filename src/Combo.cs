@@ -68,8 +68,7 @@ public class Combo : MonoBehaviour
                 }
             }
         }
-        // This line is outside the null check above and reads BattleScene.Instance directly.
-        if (BattleScene.Instance.maxCombo < ComboCounter)
+        if (BattleScene.Instance != null && BattleScene.Instance.maxCombo < ComboCounter)
         {
             BattleScene.Instance.maxCombo = ComboCounter;
         }

@@ -214,7 +214,7 @@ public class EndSlotUI : MonoBehaviour
             root.localEulerAngles = new Vector3(0, scaleTemp, 0);
             // At 800 degrees a second each half of the turn takes about 0.11 s.
             scaleTemp += RealTime.deltaTime * speed;
-            yield return new WaitForFixedUpdate();
+            yield return null;
         }
         if (mothodName.Equals("InitUI"))
         {
@@ -229,7 +229,7 @@ public class EndSlotUI : MonoBehaviour
         {
             root.localEulerAngles = new Vector3(0, scaleTemp, 0);
             scaleTemp -= RealTime.deltaTime * speed;
-            yield return new WaitForFixedUpdate();
+            yield return null;
         }
         root.localEulerAngles = new Vector3(0, 0, 0);
     }

@@ -39,6 +39,7 @@ public class RollButton : MonoBehaviour
         if (rollCD <= 0)
         {
             rollButtonMask.fillAmount = 0;
+            SetPercent();
             return;
         }
         SetPercent();
@@ -54,6 +55,7 @@ public class RollButton : MonoBehaviour
         if (CoolDownTemp <= 0)
         {
             rollButtonMask.fillAmount = 0;
+            SetPercent();
             return;
         }
         SetPercent();

@@ -257,6 +257,9 @@ namespace UnityEngine
 			public IEnumerator body;
 			public int wakeFrame;
 			public float wakeTime;
+			// A WaitForFixedUpdate resumes only in a frame whose scaled time passes: no fixed update
+			// runs at time scale 0.
+			public bool fixedWait;
 
 			public void Step ()
 			{
@@ -268,6 +271,7 @@ namespace UnityEngine
 				wakeFrame = frame + 1;
 				var wait = body.Current as WaitForSeconds;
 				wakeTime = Time.time + (wait != null ? wait.seconds : 0);
+				fixedWait = body.Current is WaitForFixedUpdate;
 			}
 		}
 
@@ -298,7 +302,7 @@ namespace UnityEngine
 			{
 				b.Call ("Update");
 			}
-			foreach (var r in routines.Where (r => frame >= r.wakeFrame && Time.time >= r.wakeTime).ToArray ())
+			foreach (var r in routines.Where (r => frame >= r.wakeFrame && Time.time >= r.wakeTime && (!r.fixedWait || Time.deltaTime > 0)).ToArray ())
 			{
 				r.Step ();
 			}

@@ -25,6 +25,11 @@ public class ActiveCenterTests
 		Run ("send PanelActiveCenter LeftOnClick");
 		Assert.True (On ("PanelActiveCenter/Tips/2"));
 
+		// Hidden and shown again, the window keeps one set of pages.
+		Scene.Find ("PanelActiveCenter").SetActive (false);
+		Scene.Find ("PanelActiveCenter").SetActive (true);
+		Assert.Equal (4, pages.childCount);
+
 		// A second open asks nothing: the kept reply builds the pages.
 		string baseUrl = ServerLogic.BaseUrl;
 		ServerLogic.BaseUrl = "http://127.0.0.1:9/";

@@ -35,6 +35,8 @@ public class BattleEndTests
 		Assert.Equal (AudioManager.OpenFilePath, Get<AudioSource> ("Sound").clip.name);
 		Assert.NotNull (Scene.Find ("Grid/0/GETAnim"));
 
+		// The flip plays on a paused reward screen too.
+		Time.timeScale = 0;
 		Run ("frames 10");
 		Assert.Equal (0, Get<Transform> ("Grid/0/Item").localEulerAngles.y);
 		string view = "Grid/0/Item/EndSlotItem/SlotCharacterFragment";

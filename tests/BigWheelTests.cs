@@ -82,5 +82,11 @@ public class BigWheelTests
 		Run ("send PanelDialog CloseOwn", "pref Gem 100", "pref BigWheelTimes 0", "send Wheel Invoke_OneSlot", "frames 30");
 		Assert.Equal (GlobalText.BigWheelNoTimes, Get<UILabel> ("PanelSimpleDialog/Tips").text);
 		Assert.Equal (0, Get<Transform> ("TurnRoot").localEulerAngles.z);
+		Assert.Equal (100, Pref ("Gem"));
+
+		// Nothing was paid, and the next draw with times left turns.
+		Run ("send PanelSimpleDialog CloseOwn", "pref BigWheelTimes 1", "send Wheel Invoke_OneSlot");
+		Assert.Equal (0, Pref ("Gem"));
+		Assert.True (Get<BigWheel> ("Wheel").scrollFlag);
 	}
 }
