@@ -257,9 +257,6 @@ namespace UnityEngine
 			public IEnumerator body;
 			public int wakeFrame;
 			public float wakeTime;
-			// A WaitForFixedUpdate resumes only in a frame whose scaled time passes: no fixed update
-			// runs at time scale 0.
-			public bool fixedWait;
 
 			public void Step ()
 			{
@@ -271,7 +268,6 @@ namespace UnityEngine
 				wakeFrame = frame + 1;
 				var wait = body.Current as WaitForSeconds;
 				wakeTime = Time.time + (wait != null ? wait.seconds : 0);
-				fixedWait = body.Current is WaitForFixedUpdate;
 			}
 		}
 
@@ -302,7 +298,7 @@ namespace UnityEngine
 			{
 				b.Call ("Update");
 			}
-			foreach (var r in routines.Where (r => frame >= r.wakeFrame && Time.time >= r.wakeTime && (!r.fixedWait || Time.deltaTime > 0)).ToArray ())
+			foreach (var r in routines.Where (r => frame >= r.wakeFrame && Time.time >= r.wakeTime).ToArray ())
 			{
 				r.Step ();
 			}
@@ -635,6 +631,4 @@ namespace UnityEngine
 		internal float seconds;
 		public WaitForSeconds (float seconds) { this.seconds = seconds; }
 	}
-
-	public class WaitForFixedUpdate { }
 }
