@@ -53,17 +53,17 @@ public class Combo : MonoBehaviour
             {
                 if (ComboCounter == 20)
                 {
-                    Broadcast.BroadcastMsg.Instance.Broadcast<string>(MSG_HUD.SHOW_GIRL_TIP.ToString(),
+                    BroadcastMsg.Instance.Broadcast<string>(MSG_HUD.SHOW_GIRL_TIP.ToString(),
                         GlobalText.TipCombo1[Random.Range(0, GlobalText.TipCombo1.Length)]);
                 }
                 else if (ComboCounter == 40)
                 {
-                    Broadcast.BroadcastMsg.Instance.Broadcast<string>(MSG_HUD.SHOW_GIRL_TIP.ToString(),
+                    BroadcastMsg.Instance.Broadcast<string>(MSG_HUD.SHOW_GIRL_TIP.ToString(),
                         GlobalText.TipCombo2);
                 }
                 else if (ComboCounter == 60)
                 {
-                    Broadcast.BroadcastMsg.Instance.Broadcast<string>(MSG_HUD.SHOW_GIRL_TIP.ToString(),
+                    BroadcastMsg.Instance.Broadcast<string>(MSG_HUD.SHOW_GIRL_TIP.ToString(),
                         GlobalText.TipCombo3);
                 }
             }

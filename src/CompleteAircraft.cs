@@ -30,7 +30,7 @@ public class CompleteAircraft : MonoBehaviour
                 if (BattleScene.Instance.quest.objectives is QuestObjective_Escape)
                 {
                     (BattleScene.Instance.quest.objectives as QuestObjective_Escape).isFinished = true;
-                    (BattleScene.Instance.quest as Quest).isFinished = true;
+                    BattleScene.Instance.quest.isFinished = true;
                 }
 
                 // The flag and the disabled collider stop OnTriggerStay2D from completing the

@@ -13,7 +13,7 @@ public class EndItem : ItemUIData
     {
         // This clears the parent first, so a slot only ever holds one item view.
         parent.DestroyAllChild();
-        Transform itemT = Object.Instantiate(item_Transform) as Transform;
+        Transform itemT = Object.Instantiate(item_Transform);
         itemT.parent = parent;
         itemT.localPosition = new Vector3(0, pos, 0);
         itemT.localScale = Vector3.one;

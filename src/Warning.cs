@@ -27,7 +27,7 @@ public class Warning : MonoBehaviour
         // Levels with Id below 2 get no boss tip.
         if (BattleScene.Instance.levelData.Id >= 2) // 教学关不提示
         {
-            Broadcast.BroadcastMsg.Instance.Broadcast<string>(MSG_HUD.SHOW_GIRL_TIP.ToString(),
+            BroadcastMsg.Instance.Broadcast<string>(MSG_HUD.SHOW_GIRL_TIP.ToString(),
                   GlobalText.TipBoss);
         }
     }
