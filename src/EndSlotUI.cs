@@ -77,7 +77,6 @@ public class EndItem : ItemUIData
                 spriteNumber.text = hData.Name;
                 // Fragments show the name in the main label and the count in the "Text" child.
                 itemRoot.FindChild("Text").GetComponent<UILabel>().text = "碎片X" + Num;
-                spriteNumber.text = hData.Name;
                 break;
             case Item_Type.WeaponFragment:
                 int weaponID = FragmentUtils.GetFragmentBaseID(this.ExtraData);
@@ -96,7 +95,6 @@ public class EndItem : ItemUIData
                 which.SetChildActive(FragmentUtils.GetWhichFragment(this.ExtraData).ToString());
                 spriteNumber.text = wData.Name;
                 itemRoot.FindChild("Text").GetComponent<UILabel>().text = "碎片X" + Num;
-                spriteNumber.text = wData.Name;
                 break;
             case Item_Type.Character:
                 HeroData hData1 = DataManager.GetBaseHeroData(this.ExtraData);
@@ -195,40 +193,38 @@ public class EndSlotUI : MonoBehaviour
         itemData.InitUI(item_Transform, root, 0);
     }
 
-    private float scaleTemp;
     private float speed = 800f;
 
     /// <summary>
     /// The card turns edge-on (90°), swaps its content while it is invisible, then turns back. It
     /// uses RealTime, so it still plays when time scale is 0.
     /// </summary>
-    public IEnumerator TweenFlop(string mothodName, SlotData slotData = null)
+    public IEnumerator TweenFlop(string methodName, SlotData slotData = null)
     {
         // This replaces the stored slot data, with null by default, so a "DeletChild" flip without
         // data clears it.
         this._slotData = slotData;
-        // This local hides the scaleTemp field.
-        float scaleTemp = 0f;
-        while (scaleTemp < 90)
+        float angle = 0f;
+        while (angle < 90)
         {
-            root.localEulerAngles = new Vector3(0, scaleTemp, 0);
+            root.localEulerAngles = new Vector3(0, angle, 0);
             // At 800 degrees a second each half of the turn takes about 0.11 s.
-            scaleTemp += RealTime.deltaTime * speed;
+            angle += RealTime.deltaTime * speed;
             yield return null;
         }
-        if (mothodName.Equals("InitUI"))
+        if (methodName.Equals("InitUI"))
         {
             InitUI();
         }
-        else if (mothodName.Equals("DeletChild"))
+        else if (methodName.Equals("DeletChild"))
         {
             DeletChild();
         }
-        scaleTemp = 90;
-        while (scaleTemp > 0)
+        angle = 90;
+        while (angle > 0)
         {
-            root.localEulerAngles = new Vector3(0, scaleTemp, 0);
-            scaleTemp -= RealTime.deltaTime * speed;
+            root.localEulerAngles = new Vector3(0, angle, 0);
+            angle -= RealTime.deltaTime * speed;
             yield return null;
         }
         root.localEulerAngles = new Vector3(0, 0, 0);

@@ -21,8 +21,7 @@ public class HeroLifeBar : LifeBar
 
         if (mHero != null)
         {
-            float nowLife = mHero.life;
-            nowLife = Mathf.Clamp(nowLife, 0, mHero.lifeMax);
+            float nowLife = Mathf.Clamp(mHero.life, 0, mHero.lifeMax);
             // Life is clamped to 0..lifeMax so overheal or negative life does not show.
             lifeText.text = string.Format(GlobalText.LevelText, (int)nowLife, (int)mHero.lifeMax);
         }
