@@ -417,13 +417,13 @@ public class BigWheel : BaseWin
 	}
 
 	//转盘位置重置
-	private void SlotUIGridPos (Transform transform, float Increment)
+	private void SlotUIGridPos (Transform transform, float angle)
 	{
-		Vector3 temmpos = transform.localEulerAngles;
+		Vector3 eulerAngles = transform.localEulerAngles;
 		// % keeps the sign, so a negative total maps into -360..0. For example, -1192 becomes
 		// -112.
-		temmpos.z = Increment % 360;
-		transform.localEulerAngles = temmpos;
+		eulerAngles.z = angle % 360;
+		transform.localEulerAngles = eulerAngles;
 	}
 
 	public void ShowResault ()

@@ -113,9 +113,9 @@ public class Combo : MonoBehaviour
         Number.gradientTop = GlobalText.ComboTopColor[comboLevel];
         LianJi.SetChildActive(comboLevel.ToString());
         Bg.SetActive(true);
-        TweenScale scale2 = Number.GetComponent<TweenScale>();
-        scale2.to = Vector3.one * (scale + 0.5f);
-        scale2.ResetToBeginning();
-        scale2.PlayForward();
+        TweenScale numberTween = Number.GetComponent<TweenScale>();
+        numberTween.to = Vector3.one * (scale + 0.5f);
+        numberTween.ResetToBeginning();
+        numberTween.PlayForward();
     }
 }

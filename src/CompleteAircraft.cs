@@ -22,10 +22,10 @@ public class CompleteAircraft : MonoBehaviour
             return;
         }
         // Only a Character of type 100 ends the level; other colliders are ignored.
-        Character enemy = other.GetComponent<Character>();
-        if (enemy != null)
+        Character character = other.GetComponent<Character>();
+        if (character != null)
         {
-            if (enemy.type == 100)
+            if (character.type == 100)
             { 
                 if (BattleScene.Instance.quest.objectives is QuestObjective_Escape)
                 {

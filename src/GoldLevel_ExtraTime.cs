@@ -35,10 +35,10 @@ public class GoldLevel_ExtraTime : MonoBehaviour
         else
         {
             goldLevel_finalTimeTemp = BattleScene.Instance.PlayTime - goldLevel_LastPlayTime;
-            float temp = Mathf.Clamp(goldLevel_finalTime - goldLevel_finalTimeTemp, 0f, goldLevel_finalTime);
+            float timeLeft = Mathf.Clamp(goldLevel_finalTime - goldLevel_finalTimeTemp, 0f, goldLevel_finalTime);
             // Round to 2 decimals for display by way of a string; for example, 3.4567 shows as
             // 3.46. The same value fills the bar, 3.46/10 = 0.346.
-            decimal second = decimal.Round(decimal.Parse(temp.ToString()), 2);
+            decimal second = decimal.Round(decimal.Parse(timeLeft.ToString()), 2);
             Number.text = second.ToString();
             bossBlood.UpdateLifeBar((float)second / goldLevel_finalTime);
         }

@@ -64,16 +64,16 @@ public class JsonUtil
 
 	#region     活动中心
 
-	public static List<ActiveCenterBean> GetActiveCenterData (string _pkJson)
+	public static List<ActiveCenterBean> GetActiveCenterData (string _activityJson)
 	{
-		List<ActiveCenterBean> _awards = new List<ActiveCenterBean> ();
+		List<ActiveCenterBean> _activities = new List<ActiveCenterBean> ();
 		try
 		{
-			JsonData jsonData = JsonMapper.ToObject (_pkJson.Split ('|') [1]);
-			JsonData _award = jsonData ["activity_list"];
-			for (int x = 0; x < _award.Count; x++)
+			JsonData jsonData = JsonMapper.ToObject (_activityJson.Split ('|') [1]);
+			JsonData _activityList = jsonData ["activity_list"];
+			for (int x = 0; x < _activityList.Count; x++)
 			{
-				JsonData temp = _award [x];
+				JsonData temp = _activityList [x];
 				ActiveCenterBean _activeData = new ActiveCenterBean ();
 				_activeData.Id = int.Parse (temp ["id"].ToString ());
 				_activeData.Url = temp ["url"].ToString ();
@@ -89,13 +89,13 @@ public class JsonUtil
 				}
 				_activeData.StartTime = DateTime.Parse (temp ["st"].ToString ());
 				_activeData.EndTime = DateTime.Parse (temp ["et"].ToString ());
-				_awards.Add (_activeData);
+				_activities.Add (_activeData);
 			}
 		} catch
 		{
 		}
 
-		return _awards;
+		return _activities;
 	}
 
 	#endregion
@@ -115,10 +115,10 @@ public class JsonUtil
 				// Only award groups whose tt is "Cu" are read.
 				if (temp["tt"].ToString().Equals("Cu"))
 				{
-					JsonData __as = temp["as"];
-					for (int i = 0; i < __as.Count; i++)
+					JsonData _awardItems = temp["as"];
+					for (int i = 0; i < _awardItems.Count; i++)
 					{
-						JsonData data = __as[i];
+						JsonData data = _awardItems[i];
 						int[] content = Util.GetIntArrayFromString (data ["content"].ToString (), ':');
 						SlotData _award_bean = new SlotData ();
 						_award_bean.Id = int.Parse (data ["id"].ToString ());
