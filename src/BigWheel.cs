@@ -173,14 +173,12 @@ public class BigWheel : BaseWin
 	//通过权重概率获得槽数据
 	private SlotData GetOneSlotByWeight ()
 	{
-		int weightSum = 0;
 		if (_slotsEight != null)
 		{
 			foreach (var slotData in _slotsEight)
 			{
 				//由于策划给的数据太多了，这里重新算一遍
 				slotData.Weight = SlotData.GetWeightByQuality (slotData.Quality);
-				weightSum += slotData.Weight;
 			}
 			float weight_sum = 0;
 			for (int x = 0; x < _slotsEight.Count; x++)

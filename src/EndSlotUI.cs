@@ -20,8 +20,6 @@ public class EndItem : ItemUIData
         itemT.localRotation = Quaternion.identity;
         itemT.name = "EndSlotItem";
 
-        UILabel spriteNumber = null;
-
         // Unknown types fall back to the gold view, so the prefab needs every child named here.
         string childName = string.Empty;
         switch (this.Type)
@@ -53,7 +51,7 @@ public class EndItem : ItemUIData
                 break;
         }
         Transform itemRoot = itemT.SetChildActive(childName);
-        spriteNumber = itemRoot.GetComponent<UILabel>();
+        UILabel spriteNumber = itemRoot.GetComponent<UILabel>();
         // This default "X"+Num label is overwritten with a name for hero and weapon types below.
         spriteNumber.text = "X" + Num;
 
