@@ -3,13 +3,11 @@ using UnityEngine;
 /// <summary>One activity page of the activity center.</summary>
 public class ActiveCenterItem : MonoBehaviour
 {
-	public ActiveCenterBean data;
 	public UI2DSprite picture;
 
 	/// <summary>Shows the activity's picture: the one at pic_url when given, else the earlier one.</summary>
 	public void InitData (ActiveCenterBean bean)
 	{
-		data = bean;
 		picture.sprite2D = Resources.Load<Sprite> (bean.SpriteUrl ?? bean.SpriteName);
 	}
 
